@@ -70,6 +70,7 @@ public class GameState : MonoBehaviour
             // 3-shot penalty.
             SetPenaltyText("Potted a yellow. " + nReds + " red balls in play. " + nReds + " shot penalty.");
             AddPenalty(nReds);
+            StartCoroutine("NewYellowBall");
         }
         // This is a separate if, not an else-if, so it is checked after the yellow branch.
         if (colour == BallColour.Colour.White)

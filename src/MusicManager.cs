@@ -34,6 +34,6 @@ public class MusicManager : MonoBehaviour
     }
     public void Play()
     {
-
+        GetComponent<AudioSource>().Play();
     }
 }
