@@ -88,11 +88,9 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public void StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Engine.AnyMethod).Invoke(this, null));
-
         // Runs to its first yield now, like the engine's.
-        public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
+        public void StartCoroutine(string methodName) =>
+            Engine.Resume(this, (IEnumerator)GetType().GetMethod(methodName, Engine.AnyMethod).Invoke(this, null));
     }
 
     public class WaitForSeconds
