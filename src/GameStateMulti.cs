@@ -62,8 +62,8 @@ public class GameStateMulti : MonoBehaviour
         }
         else if (colour == GetFriendlyColour())
         {
-            // Potting your own colour earns an extra shot.
-            twoShots = true;
+            // Potting your own colour earns an extra shot, unless a foul in the same shot passes the turn.
+            if (!futureTwoShots) twoShots = true;
         }
         else if (colour == BallColour.Colour.White)
         {

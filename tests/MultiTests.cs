@@ -23,6 +23,8 @@ public class MultiTests
 
     [Theory]
     [InlineData("350 475", "Hit a yellow ball first. 2 shots.")]
+    // Hits a yellow first, then pots Red 2: the foul still passes the turn.
+    [InlineData("296 617", "Hit a yellow ball first. 2 shots.")]
     [InlineData("398 525", "Hit the black first. 2 shots.")]
     [InlineData("400 400", "Came to a halt without hitting anything. 2 shots.")]
     [InlineData("400 325", "Potted the cue ball. 2 shots.")]
