@@ -9,11 +9,11 @@ public class MusicManager : MonoBehaviour
         get
         {
             // Lazy lookup for callers running before Awake; it keeps the found object across scene
-            // loads.
+            // loads, and stays null while no scene holds one.
             if (_instance == null)
             {
                 _instance = FindObjectOfType<MusicManager>();
-                DontDestroyOnLoad(_instance.gameObject);
+                if (_instance != null) DontDestroyOnLoad(_instance.gameObject);
             }
             return _instance;
         }
