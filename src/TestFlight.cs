@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves a body with the WASD keys by applying a constant force each frame while a key is held.
+/// Moves a body with the WASD keys by applying a constant force each physics step while a key is held.
 /// </summary>
 public class TestFlight : MonoBehaviour
 {
@@ -14,8 +14,8 @@ public class TestFlight : MonoBehaviour
         rb = GetComponent<Rigidbody2D>();
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called once per physics step, so the push does not depend on the frame rate
+    void FixedUpdate()
     {
         if (Input.GetKey("w")) rb.AddForce(new Vector2(0f, force));
         if (Input.GetKey("s")) rb.AddForce(new Vector2(0f, -force));

@@ -45,6 +45,7 @@ namespace UnityEngine
                 behaviour.started = true;
                 Send(behaviour, "Start");
             }
+            foreach (MonoBehaviour behaviour in Behaviours()) Send(behaviour, "FixedUpdate");
             Physics();
             foreach (MonoBehaviour behaviour in Behaviours()) Send(behaviour, "Update");
             routines.RemoveAll(routine => !routine.owner);
